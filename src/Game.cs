@@ -33,6 +33,8 @@ namespace SimpleMonoGame
 
             graphics.SynchronizeWithVerticalRetrace = true; 
             graphics.PreferMultiSampling = true;
+            // With no device yet MonoGame asks for 32 samples, which no GL pixel format offers.
+            graphics.PreparingDeviceSettings += (sender, e) => e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = 4;
             graphics.HardwareModeSwitch = true;
 
             IsMouseVisible = true;
