@@ -84,8 +84,8 @@ namespace SimpleMonoGame.Tests
             var start = new ProcessStartInfo(AppContext.BaseDirectory + "SimpleMonoGame") { WorkingDirectory = AppContext.BaseDirectory };
             using var game = Process.Start(start);
 
-            // Held for half a second so that at least one frame sees it down.
             Xdotool("search --sync --name SimpleMonoGame");
+            // Held for half a second so that at least one frame sees it down.
             Xdotool("keydown Escape");
             Thread.Sleep(500);
             Xdotool("keyup Escape");
