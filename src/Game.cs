@@ -26,8 +26,6 @@ namespace SimpleMonoGame
             graphics = new GraphicsDeviceManager(this);
             graphics.IsFullScreen = true;
 
-            var screen = Microsoft.Xna.Framework.Graphics.GraphicsAdapter.DefaultAdapter.CurrentDisplayMode;
-
             graphics.PreferredBackBufferWidth = 1920;
             graphics.PreferredBackBufferHeight = 1080;
 
